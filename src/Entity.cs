@@ -1,7 +1,7 @@
 namespace VallaLio.Seed.NLayer.Domain
 {
 	/// <summary>
-	/// Base of the entities that an IDataView stores, keyed by Id.
+	/// An entity keyed by Id.
 	/// </summary>
 	public abstract class Entity<T>
 	{

@@ -5,7 +5,7 @@ using System.Linq.Expressions;
 namespace VallaLio.Seed.NLayer.Data.Ordering
 {
 	/// <summary>
-	/// One sort key: the first in an order array orders the query, each next one breaks its ties.
+	/// One sort key: the first in an order array orders, each next one breaks ties.
 	/// </summary>
 	public interface IOrderByExpression<TEntity>
 	{
@@ -15,7 +15,7 @@ namespace VallaLio.Seed.NLayer.Data.Ordering
 	}
 
 	/// <summary>
-	/// A sort key by a selector, ascending unless descending is set.
+	/// A sort key by a selector.
 	/// </summary>
 	public class OrderByExpression<TEntity, TKey>(Expression<Func<TEntity, TKey>> selector, bool descending = false) : IOrderByExpression<TEntity>
 	{
